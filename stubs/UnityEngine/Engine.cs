@@ -134,6 +134,20 @@ namespace UnityEngine
             PendingDestroy.Clear();
         }
 
+        /// <summary>An asynchronous load is done at the end of its frame; its scene comes once it
+        /// may be activated.</summary>
+        public static void AdvanceLoad()
+        {
+            AsyncOperation op = PendingLoad;
+            if (op == null) return;
+            op.progress = 0.9f;
+            if (!op.allowSceneActivation) return;
+            PendingLoad = null;
+            op.progress = 1;
+            op.isDone = true;
+            PendingScene = PendingScene ?? op.scene;
+        }
+
         /// <summary>The scene's objects go, except those kept by DontDestroyOnLoad.</summary>
         public static void Unload()
         {
