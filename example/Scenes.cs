@@ -15,6 +15,11 @@ public static partial class Scenes
     public static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
     {
         ["title"] = Title,
+        ["new_core"] = NewCore,
+        ["PlzWait"] = PlzWait,
+        ["old_level"] = OldLevel,
+        ["add_eles"] = AddEles,
+        ["xs_tut"] = XsTut,
     };
 
     /// <summary>An object of the scene, under parent where there is one.</summary>
@@ -81,5 +86,15 @@ public static partial class Scenes
         Sound("tap");
         Add<AudioMng>(Sound("AudioMng").gameObject);
         Add<AudioMngBG>(Sound("AudioMngBG").gameObject);
+    }
+
+    /// <summary>The loading screen between the menus and a level.</summary>
+    static void PlzWait()
+    {
+        LevelLoadingAnime anime = Add<LevelLoadingAnime>(Obj("Loading"));
+        Label("Text");
+        Picture("Image");
+        anime.progressSlider = Add<Slider>(Obj("progressSlider"));
+        anime.ProgressSliderText = Label("ProgressSliderText");
     }
 }

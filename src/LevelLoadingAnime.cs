@@ -51,6 +51,7 @@ public class LevelLoadingAnime : MonoBehaviour {
 		// Waits one frame, then starts the async load of the scene named in sceneLoading.loadName.
 		yield return new WaitForEndOfFrame();  
 		async = SceneManager.LoadSceneAsync (sceneLoading.loadName);  
+		async.allowSceneActivation=false;
 		yield return async;  
 	}
 }
