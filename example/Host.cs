@@ -52,13 +52,16 @@ public class Host
         try { build(); }
         finally { Engine.Building = false; }
         foreach (GameObject root in Engine.Roots.ToList()) Engine.Wake(root);
+        // The scripts of the new scene start before it is first seen.
+        Engine.StartAll();
     }
 
     /// <summary>One frame: Start, Update, coroutines, the animation clips' events, then at its end
-    /// the destroys and the scene load asked for.</summary>
+    /// the destroys and the scene load asked for, whose scripts start at once.</summary>
     public void Frame()
     {
-        Engine.StartAndUpdate();
+        Engine.StartAll();
+        Engine.UpdateAll();
         Engine.StepCoroutines(false);
         ClipEvents();
         Engine.StepCoroutines(true);
@@ -226,16 +229,24 @@ public class Host
         Engine.Log.Clear();
     }
 
+    /// <summary>A colour other than the component's own, as #RRGGBB (and AA where not opaque).</summary>
+    static string Tint(Color32 c, Color32 plain)
+    {
+        if (c.r == plain.r && c.g == plain.g && c.b == plain.b && c.a == plain.a) return "";
+        return " #" + c.r.ToString("X2") + c.g.ToString("X2") + c.b.ToString("X2") + (c.a == 255 ? "" : c.a.ToString("X2"));
+    }
+
     static void Print(GameObject go, int depth)
     {
         if (!go || !go.activeSelf) return;
         var shows = new List<string>();
         Text text = go.GetComponent<Text>();
-        if (text != null) shows.Add("\"" + text.text.Replace("\r", "").Replace("\n", "\\n") + "\"");
+        if (text != null) shows.Add("\"" + text.text.Replace("\r", "").Replace("\n", "\\n") + "\"" + Tint(text.color, new Color32(50, 50, 50, 255)));
         InputField field = go.GetComponent<InputField>();
         if (field != null) shows.Add("input \"" + field.text + "\"");
         Image image = go.GetComponent<Image>();
         if (image != null && image.overrideSprite) shows.Add("[" + image.overrideSprite.name + "]");
+        if (image != null && Tint(image.color, new Color32(255, 255, 255, 255)) != "") shows.Add(Tint(image.color, new Color32(255, 255, 255, 255)).Trim());
         Button button = go.GetComponent<Button>();
         if (button != null && !button.interactable) shows.Add("(not interactable)");
         Slider slider = go.GetComponent<Slider>();

@@ -9,6 +9,8 @@ using System.Net.Security;
 public class EmailSending : MonoBehaviour {
     public GameObject SuccPanel;
     public GameObject ReportPanel;
+    public string SmtpHost = "smtp.163.com";
+    public int SmtpPort = 25;
 
     public void sendBug(InputField IF)
     {
@@ -43,9 +45,9 @@ public class EmailSending : MonoBehaviour {
 
         mail.Body = content; //邮件的正文
 
-        System.Net.Mail.SmtpClient Client = new System.Net.Mail.SmtpClient("smtp.163.com"); //使用SMTP发送邮件，访问的服务器地址
+        System.Net.Mail.SmtpClient Client = new System.Net.Mail.SmtpClient(SmtpHost); //使用SMTP发送邮件，访问的服务器地址
 
-        Client.Port = 25; //SMTP服务器的端口号
+        Client.Port = SmtpPort; //SMTP服务器的端口号
         
         Client.Credentials = new NetworkCredential("bugreport.sender@example.com", "YOUR_SMTP_PASSWORD");//密码验证，网络凭证
 

@@ -26,6 +26,8 @@ public class QuestionShow : MonoBehaviour
     public Sprite OK;
     public Sprite done;
     public Sprite Lock;
+    public string SmtpHost = "smtp.mail.example";
+    public int SmtpPort = 25;
     private Button currentButton;
     /// <summary>
     /// Resolves a tag from the questionnaire language file for the current GlobleV.Language; an
@@ -242,8 +244,8 @@ public class QuestionShow : MonoBehaviour
         mms.To.Add("survey.inbox@mail.example");
         mms.Subject = title;
         mms.Body = content;
-        SmtpClient clien = new SmtpClient("smtp.mail.example");
-        clien.Port = 25;
+        SmtpClient clien = new SmtpClient(SmtpHost);
+        clien.Port = SmtpPort;
         clien.Credentials = new NetworkCredential("survey.sender@mail.example", "SMTP_PASSWORD");
 
         clien.EnableSsl = true;

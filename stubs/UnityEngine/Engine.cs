@@ -88,14 +88,22 @@ namespace UnityEngine
             }
         }
 
-        public static void StartAndUpdate()
+        /// <summary>Start, once, for each script that is on and has not started, including those
+        /// that a Start creates.</summary>
+        public static void StartAll()
         {
-            foreach (MonoBehaviour m in Scripts())
-            {
-                if (m.started || !m.enabled || m.destroyed || !m.gameObject.activeInHierarchy) continue;
-                m.started = true;
-                Send(m, "Start");
-            }
+            List<MonoBehaviour> waiting;
+            while ((waiting = Scripts().Where(m => !m.started && m.enabled).ToList()).Count > 0)
+                foreach (MonoBehaviour m in waiting)
+                {
+                    if (m.destroyed || !m.gameObject.activeInHierarchy) continue;
+                    m.started = true;
+                    Send(m, "Start");
+                }
+        }
+
+        public static void UpdateAll()
+        {
             foreach (MonoBehaviour m in Scripts())
                 if (m.started && m.enabled && !m.destroyed && m.gameObject.activeInHierarchy) Send(m, "Update");
         }
