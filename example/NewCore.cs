@@ -43,9 +43,11 @@ public static partial class Scenes
         ScrollView("EleScrollViewLeft");
         ScrollView("EleScrollViewRight");
         foreach (string s in new[] { "Cal_ele_1", "Cal_ele_2", "Cal_ele_res", "Cal_ele_res_2", "Cal_ele_res_3" })
-            Picture(s).overrideSprite = none;
-        Add<ClickIconClass>(Add<Button>(Host.At("Cal_ele_1")).gameObject);
-        Add<ClickIconClass>(Add<Button>(Host.At("Cal_ele_2")).gameObject);
+        {
+            Image slot = Picture(s);
+            slot.overrideSprite = none;
+            if (s.Length == 9) Add<ClickIconClass>(Add<Button>(slot.gameObject).gameObject);
+        }
         Add<Button>(Obj("EquButton"));
         foreach (string s in new[] { "TaskDescText", "TaskWCDText", "PointText", "PointDesText" }) Label(s);
         Obj("BGImgPanel");
@@ -130,10 +132,13 @@ public static partial class Scenes
         core.ElePre = Icon("ElePre");
         Add<Button>(core.ElePre.transform.FindChild("Image").gameObject);
         core.MircoElePre = Icon("MircoElePre");
-        core.AchePre = Icon("AchePre");
+        core.AchePre = Prefab("AchePre");
+        Add<ClickIconClass>(core.AchePre);
+        Add<Button>(core.AchePre);
+        Add<Image>(core.AchePre);
+        Picture("Image", core.AchePre);
         foreach (string s in new[] { "AcheNameText", "AcheDescText", "AcheAwardText", "AcheWCDText", "WCDText", "awardText" })
             Label(s, core.AchePre);
-        Add<Image>(core.AchePre);
         core.FormPre = Prefab("FormPre");
         Add<ClickIconClass>(core.FormPre);
         Add<Button>(core.FormPre);
