@@ -52,8 +52,9 @@ public class Host
         try { build(); }
         finally { Engine.Building = false; }
         foreach (GameObject root in Engine.Roots.ToList()) Engine.Wake(root);
-        // The scripts of the new scene start before it is first seen.
+        // The scripts of the new scene start, and what they destroy goes, before it is first seen.
         Engine.StartAll();
+        Engine.FlushDestroy();
     }
 
     /// <summary>One frame: Start, Update, coroutines, the animation clips' events, then at its end

@@ -23,6 +23,7 @@ public class FileManager : MonoBehaviour {
 		{
 			sw = t.AppendText();
 		}
+		sw.NewLine = "\r\n";
 		sw.WriteLine(info);
 		sw.Close();
 		sw.Dispose();

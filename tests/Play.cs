@@ -46,6 +46,52 @@ public abstract class Play : IDisposable
     protected static string SpriteAt(string path) { Sprite s = At<Image>(path).overrideSprite; return s ? s.name : null; }
     protected static bool Shown(string path) { return Host.At(path).activeInHierarchy; }
 
+    protected static NewCoreEngine Core { get { return GameObject.Find("Main Camera").GetComponent<NewCoreEngine>(); } }
+
+    /// <summary>From a fresh save: the title, Continue, and the loading screen into the tutorial level.</summary>
+    protected void EnterTutorial()
+    {
+        Start("title");
+        Run("call TitleMenu ButtonEven firstGO", "frames 101");
+    }
+
+    /// <summary>Back to the title and into the level that the config names.</summary>
+    protected void EnterAgain()
+    {
+        Run("load title", "call TitleMenu ButtonEven loadGameLevel new_core", "frames 101");
+    }
+
+    /// <summary>The path of the child of content whose ClickIconClass names name.</summary>
+    protected static string Item(string content, string name)
+    {
+        Transform t = Host.At(content).transform;
+        int i = Enumerable.Range(0, t.childCount).First(k => t.GetChild(k).GetComponent<ClickIconClass>().Name == name);
+        return content + "/" + t.GetChild(i).name + "#" + (i + 1);
+    }
+
+    /// <summary>Clicks the element's category on one side, then the element.</summary>
+    protected void Pick(string element, bool left)
+    {
+        string side = left ? "Left" : "Right";
+        string cata = Core.AllEle.First(e => e.name == element).cata;
+        Run("call " + Item("CataScrollView" + side + "/Viewport/Content", cata) + " ClickIconClass getEle");
+        Run("call " + Item("EleScrollView" + side + "/Viewport/Content", element) + " ClickIconClass selectELE");
+    }
+
+    protected void Combine(string a, string b)
+    {
+        Pick(a, true);
+        Pick(b, false);
+        Run("call \"Main Camera\" NewCoreEngine EquButtonClick");
+    }
+
+    /// <summary>Combines a pair that gives something new and closes the result panel.</summary>
+    protected void Discover(string a, string b)
+    {
+        Combine(a, b);
+        Run("call animePanel COM_Back newOnClick");
+    }
+
     /// <summary>What the last commands printed, and empties it.</summary>
     protected string Printed()
     {
