@@ -21,6 +21,8 @@ public abstract class Play : IDisposable
         GlobleV.tut = GlobleV.replay = GlobleV.goto_ques = false;
         GlobleV.LevelName = "LEVEL_HAPPARA_IND";
         GlobleV.AreaNum = 0;
+        Screen.width = 1920;
+        Screen.height = 1080;
     }
 
     public void Dispose()
