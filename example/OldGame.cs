@@ -48,6 +48,7 @@ public static partial class Scenes
         GameObject canvas = Obj("Canvas");
         Add<setLoading>(canvas).lvname = level;
         Add<loadFile>(canvas);
+        Add<formulaLoad>(canvas);
         for (int strip = 1; strip <= 2; strip++)
         {
             for (int i = 1; i <= 4; i++) Picture("cata_" + strip + "_" + i);

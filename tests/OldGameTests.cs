@@ -179,8 +179,7 @@ public class OldGameTests : Play
     public void LformSeedsTheSavedRecipesOnce()
     {
         Start("old_level");
-        formulaLoad.Lform();
-        formulaLoad.Lform();
+        Run("call Canvas formulaLoad Lform", "call Canvas formulaLoad Lform");
         string[] forms = File.ReadAllLines(Path.Combine(Data, L + "form.txt"));
         Assert.Equal(12, forms.Length);
         Assert.Equal("河 人 水", forms[0]);
