@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -132,7 +133,7 @@ public class Host
                 case "call":
                     {
                         string path = Next(ref rest), component = Next(ref rest), method = Next(ref rest);
-                        Call(path, component, method, Unquote(rest));
+                        Call(path, component, method, rest);
                         break;
                     }
                 case "type": { string path = Next(ref rest); TypeText(path, rest); break; }
@@ -188,7 +189,8 @@ public class Host
     }
 
     /// <summary>Calls a handler as a button's click would: the method, then the button's own
-    /// listeners. A button that is not interactable takes no click.</summary>
+    /// listeners. A button that is not interactable takes no click. A method of one parameter takes
+    /// the rest of the line, one of several a word each; what it returns is printed.</summary>
     public void Call(string path, string component, string method, string arg = "")
     {
         GameObject go = Clickable(path);
@@ -196,12 +198,27 @@ public class Host
         if (button != null && !button.interactable) throw new InvalidOperationException(path + " is not interactable");
         object target = component == "GameObject" ? go : go.GetComponent(types[component]);
         if (target == null) throw new ArgumentException(path + " has no " + component);
-        int count = string.IsNullOrEmpty(arg) ? 0 : 1;
-        MethodInfo m = target.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length == count);
-        object[] args = count == 0 ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
-        try { m.Invoke(target, args); }
+        var words = new List<string>();
+        for (string rest = arg.Trim(); rest.Length > 0;) words.Add(Next(ref rest));
+        if (words.Count > 1 && !target.GetType().GetMethods().Any(x => x.Name == method && x.GetParameters().Length == words.Count))
+            words = new List<string> { Unquote(arg.Trim()) };
+        MethodInfo m = target.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length == words.Count);
+        object[] args = m.GetParameters().Select((p, i) => Convert(words[i], p.ParameterType)).ToArray();
+        try
+        {
+            object result = m.Invoke(target, args);
+            if (m.ReturnType != typeof(void)) Engine.Out.WriteLine("= " + Describe(result));
+        }
         catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
         if (button != null) button.onClick.Invoke();
+    }
+
+    static string Describe(object value)
+    {
+        if (value == null || value is string || value.GetType().IsPrimitive) return value == null ? "null" : value.ToString();
+        if (value is UnityEngine.Object o) return o.name;
+        if (value is IEnumerable items) return "[" + string.Join(", ", items.Cast<object>().Select(Describe)) + "]";
+        return "{" + string.Join(" ", value.GetType().GetFields().Select(f => f.Name + "=" + Describe(f.GetValue(value)))) + "}";
     }
 
     static object Convert(string arg, Type type)

@@ -146,11 +146,12 @@ public static partial class Scenes
     }
 
     /// <summary>The save test: DataSavingManager beside a NewCoreEngine that is switched off, so
-    /// that only its list of saved elements is read.</summary>
+    /// that only its list of saved elements is read; XMLReader for the data calls.</summary>
     static void SaveTest()
     {
         GameObject go = Obj("SaveTest");
         Add<DataSavingManager>(go);
+        Add<XMLReader>(go);
         NewCoreEngine core = Add<NewCoreEngine>(go);
         core.enabled = false;
         core.SavingEle.AddRange(new[] { "WATER", "EARTH" });

@@ -112,7 +112,7 @@ public abstract class Play : IDisposable
     /// <summary>A copy of StreamingAssets for the tests that change the game's data.</summary>
     protected string CopyAssets()
     {
-        string from = Application.streamingAssetsPath ?? Path.Combine(Root, "StreamingAssets");
+        string from = Path.Combine(Root, "StreamingAssets");
         string to = Path.Combine(Data, "assets");
         foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
         {
