@@ -21,15 +21,24 @@ public class Host
 
     public string Scene { get; private set; }
 
+    /// <summary>The folder of StreamingAssets and Resources: the repository, above the build.</summary>
+    public static string Root
+    {
+        get
+        {
+            string root = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(root, "StreamingAssets"))) root = Path.GetDirectoryName(root);
+            return root;
+        }
+    }
+
     public Host(string dataPath, string assetsPath = null, TextWriter output = null)
     {
         Engine.Reset();
-        string root = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(root, "StreamingAssets"))) root = Path.GetDirectoryName(root);
         Directory.CreateDirectory(dataPath);
         Application.persistentDataPath = dataPath;
-        Application.streamingAssetsPath = string.IsNullOrEmpty(assetsPath) ? Path.Combine(root, "StreamingAssets") : assetsPath;
-        Engine.ResourcesPath = Path.Combine(root, "Resources");
+        Application.streamingAssetsPath = string.IsNullOrEmpty(assetsPath) ? Path.Combine(Root, "StreamingAssets") : assetsPath;
+        Engine.ResourcesPath = Path.Combine(Root, "Resources");
         Engine.Out = output ?? Console.Out;
     }
 

@@ -112,7 +112,7 @@ public abstract class Play : IDisposable
     /// <summary>A copy of StreamingAssets for the tests that change the game's data.</summary>
     protected string CopyAssets()
     {
-        string from = Path.Combine(Root, "StreamingAssets");
+        string from = Path.Combine(Host.Root, "StreamingAssets");
         string to = Path.Combine(Data, "assets");
         foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
         {
@@ -121,15 +121,5 @@ public abstract class Play : IDisposable
             File.Copy(f, target);
         }
         return to;
-    }
-
-    static string Root
-    {
-        get
-        {
-            string root = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "StreamingAssets"))) root = Path.GetDirectoryName(root);
-            return root;
-        }
     }
 }

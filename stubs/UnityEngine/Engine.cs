@@ -60,7 +60,7 @@ namespace UnityEngine
         }
 
         /// <summary>Scripts of the active objects in the loaded scene, roots first, in order.</summary>
-        public static List<MonoBehaviour> Scripts()
+        static List<MonoBehaviour> Scripts()
         {
             var list = new List<MonoBehaviour>();
             foreach (GameObject root in Roots.ToList()) Collect(root, list);
@@ -116,7 +116,7 @@ namespace UnityEngine
                 if (!co.Alive) { Coroutines.Remove(co); continue; }
                 if (co.WaitsForEndOfFrame != endOfFrame || !co.Ready) continue;
                 bool more;
-                try { more = co.Resume(); }
+                try { more = co.Step(); }
                 catch (Exception e) { Report(e); more = false; }
                 if (!more) Coroutines.Remove(co);
             }

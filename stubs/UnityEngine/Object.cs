@@ -59,9 +59,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
         internal bool kept;
-        public override string name { get; set; }
         public RectTransform transform { get; private set; }
-        public GameObject gameObject { get { return this; } }
 
         /// <summary>A new object is a root of the loaded scene.</summary>
         public GameObject(string name) : this(name, true) { }
@@ -197,15 +195,10 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal IEnumerator routine;
 
-        internal bool Step()
-        {
-            return routine.MoveNext();
-        }
-
-        public bool WaitsForEndOfFrame { get { return routine.Current is WaitForEndOfFrame; } }
-        public bool Ready { get { return !(routine.Current is AsyncOperation op) || op.isDone; } }
-        public bool Alive { get { return owner && owner.gameObject.activeInHierarchy; } }
-        public bool Resume() { return Step(); }
+        internal bool Step() { return routine.MoveNext(); }
+        internal bool WaitsForEndOfFrame { get { return routine.Current is WaitForEndOfFrame; } }
+        internal bool Ready { get { return !(routine.Current is AsyncOperation op) || op.isDone; } }
+        internal bool Alive { get { return owner && owner.gameObject.activeInHierarchy; } }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
