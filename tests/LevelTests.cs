@@ -228,9 +228,7 @@ public class LevelTests : Play
     [Fact]
     public void HintsPickTheNextFindAndChargeOnce()
     {
-        Directory.CreateDirectory(Data);
-        File.WriteAllText(Path.Combine(Data, "config.xml"),
-            "<Config><Language lang=\"SimChi\" /><Point>100</Point><CurrLevel>0</CurrLevel><IDcode>ID</IDcode></Config>");
+        WriteConfig("SimChi", 100);
         EnterTutorial();
         Run("call \"Main Camera\" NewHint simpleHint");
         string made = TextAt("HintPanel/HintText").Replace("想一想怎样得到", "");

@@ -12,13 +12,6 @@ public class MenuTests : Play
 
     static Color32 ColorAt(string path) { return At<Image>(path).color; }
 
-    void WriteConfig(string lang)
-    {
-        Directory.CreateDirectory(Data);
-        File.WriteAllText(Path.Combine(Data, "config.xml"),
-            "<Config><Language lang=\"" + lang + "\" /><Point>0</Point><CurrLevel>0</CurrLevel><IDcode>ID</IDcode></Config>");
-    }
-
     [Fact]
     public void ContinueGoesToTheTutorialOnAFreshSaveElseToTheMap()
     {
@@ -66,7 +59,7 @@ public class MenuTests : Play
         Assert.Equal("new_core", Host.Scene);
 
         Directory.Delete(Data, true);
-        WriteConfig("Eng");
+        WriteConfig("Eng", 0);
         Start("title");
         Run("call TitleMenu ButtonEven firstGO");
         Assert.Equal("Water and earth, wood and stone: everything begins here.", TextAt("Text"));

@@ -102,6 +102,14 @@ public abstract class Play : IDisposable
         return s;
     }
 
+    /// <summary>A player's config made before the game starts.</summary>
+    protected void WriteConfig(string lang, int points)
+    {
+        Directory.CreateDirectory(Data);
+        File.WriteAllText(Path.Combine(Data, "config.xml"), "<Config><Language lang=\"" + lang + "\" /><Point>" + points
+            + "</Point><CurrLevel>0</CurrLevel><IDcode>ID</IDcode></Config>");
+    }
+
     protected XElement Save(string file) { return XElement.Load(Path.Combine(Data, file)); }
 
     protected XElement LevelSave(string level)
