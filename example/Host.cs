@@ -280,6 +280,8 @@ public class Host
         if (slider != null) shows.Add("slider " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
         Toggle toggle = go.GetComponent<Toggle>();
         if (toggle != null) shows.Add(toggle.isOn ? "(on)" : "(off)");
+        CanvasScaler scaler = go.GetComponent<CanvasScaler>();
+        if (scaler != null) shows.Add("match " + scaler.matchWidthOrHeight.ToString(CultureInfo.InvariantCulture));
         Dropdown dropdown = go.GetComponent<Dropdown>();
         if (dropdown != null) shows.Add("options " + string.Join(" | ", dropdown.options.Select(o => o.text)) + " (value " + dropdown.value + ")");
         Engine.Out.WriteLine(new string(' ', depth * 2) + go.name + (shows.Count > 0 ? " " + string.Join(" ", shows) : ""));
