@@ -54,14 +54,15 @@ public static partial class Scenes
         Obj("TempAchePanel");
         Obj("NewCataPanel");
 
+        // Hiding the achievements puts their list behind the board and takes their frame away.
         GameObject acheArea = Obj("AcheArea");
-        Picture("AcheBG", acheArea);
+        Picture("AcheBoard", acheArea);
         GameObject acheView = Obj("Scroll View", acheArea);
         Obj("AcheContent", Obj("Viewport", acheView));
+        panels.GO5 = acheView;
+        panels.GO11 = Picture("AcheFrame", acheArea).gameObject;
         GameObject acheButton = Add<Button>(Obj("AcheButton")).gameObject;
         Add<SysTextGet>(Label("hideShowText", acheButton).gameObject).TagName = "HIDE_ACHE";
-        panels.GO5 = acheView;
-        panels.GO11 = acheArea;
 
         GameObject loading = Obj("LoadingContent");
         Label("TutInsText", loading);

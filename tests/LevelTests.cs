@@ -197,11 +197,12 @@ public class LevelTests : Play
     {
         EnterTutorial();
         Run("call \"Main Camera\" NewCoreEngine achePanelControl");
-        Assert.False(Shown("AcheArea"));
+        Assert.False(Shown("AcheArea/AcheFrame"));
         Assert.Equal("显示", TextAt("AcheButton/hideShowText"));
         Assert.Equal(0, Host.At("AcheArea/Scroll View").transform.GetSiblingIndex());
         Run("call \"Main Camera\" NewCoreEngine achePanelControl");
-        Assert.True(Shown("AcheArea"));
+        Assert.True(Shown("AcheArea/AcheFrame"));
+        Assert.Equal(1, Host.At("AcheArea/Scroll View").transform.GetSiblingIndex());
         Assert.Equal("隐藏成就", TextAt("AcheButton/hideShowText"));
 
         string row = Aches + "/AchePre(Clone)#";
