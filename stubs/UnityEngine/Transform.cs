@@ -16,8 +16,6 @@ namespace UnityEngine
         /// <summary>A direct child of that name, active or not.</summary>
         public Transform FindChild(string name) { return children.FirstOrDefault(c => c.name == name); }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
-
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (parent != null) parent.children.Remove(this);
