@@ -36,6 +36,7 @@ public class LevelTests : Play
         Assert.Equal("未获得", TextAt("TaskWCDText"));
         Assert.Equal("0", TextAt("PointText"));
         Assert.Equal(new[] { "WATER", "EARTH", "STONE", "WOOD" }, Saved("SaveElment"));
+        Assert.Contains("sound BGM LEVEL_TUTORIAL_BGM", ShowLog());
 
         Discover("WATER", "EARTH");
         EnterAgain();
@@ -131,6 +132,20 @@ public class LevelTests : Play
         Assert.Single(Save("LEVEL_TUTORIAL_SAVE.xml").Descendants("SaveAche"));
         Assert.Equal("6", LevelSave("LEVEL_TUTORIAL").Element("acheNum").Value);
         Assert.False(Shown("ClearPanel"));
+    }
+
+    [Fact]
+    public void AnotherLevelPlaysItsOwnMusicAndAwardsPointsInTheChosenLanguage()
+    {
+        WriteConfig("Eng", 0);
+        Start("title");
+        GlobleV.LevelName = "LEVEL_HAPPARA_IND";
+        Run("call TitleMenu ButtonEven loadGameLevel new_core", "frames 101");
+        Assert.Contains("sound BGM LEVEL_HAPPARA_IND_BGM", ShowLog());
+
+        Combine("RIVER", "RICE");
+        Assert.Equal("20 points", TextAt("TempAchePanel/AchePanelPre(Clone)/AwardPanelText"));
+        Assert.Equal("40", TextAt("PointText"));
     }
 
     string ShowLog()
