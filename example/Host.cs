@@ -137,7 +137,7 @@ public class Host
                 case "quit": return false;
                 case "frames": Frames(int.Parse(rest)); return true;
                 case "load": Engine.PendingScene = rest; break;
-                case "show": Show(rest); break;
+                case "show": Show(Unquote(rest)); break;
                 case "key": Engine.KeysDown.Add((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
                 case "call":
                     {
@@ -146,7 +146,7 @@ public class Host
                         break;
                     }
                 case "type": { string path = Next(ref rest); TypeText(path, rest); break; }
-                case "toggle": Clickable(rest).GetComponent<Toggle>().isOn = true; break;
+                case "toggle": Clickable(Unquote(rest)).GetComponent<Toggle>().isOn = true; break;
                 case "pick": { string path = Next(ref rest); Clickable(path).GetComponent<Dropdown>().value = int.Parse(rest); break; }
                 default: Engine.Out.WriteLine("unknown command: " + command); return true;
             }
