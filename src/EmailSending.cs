@@ -30,8 +30,8 @@ public class EmailSending : MonoBehaviour {
     }
 
     /// <summary>
-    /// Always returns true or throws. Send blocks until the server answers, and an SMTP or TLS
-    /// failure raises an exception that sendBug does not catch.
+    /// Returns false when the send fails (server unreachable, login or TLS refused). Send blocks
+    /// until the server answers.
     /// </summary>
     private bool EMsending(string content, string title)
     {
@@ -68,7 +68,19 @@ public class EmailSending : MonoBehaviour {
             return false;
         };
 
-        Client.Send(mail);//发送邮件方法
+        try
+        {
+            Client.Send(mail);//发送邮件方法
+        }
+        catch (System.Exception)
+        {
+            return false;
+        }
+        finally
+        {
+            mail.Dispose();
+            Client.Dispose();
+        }
         Debug.Log("EM success");
         return true;
     }

@@ -211,8 +211,8 @@ public class QuestionShow : MonoBehaviour
         }
 
 
-        // Points, config and level state are saved only when the mail is sent; if Send throws,
-        // nothing is saved.
+        // Points, config and level state are saved only when the mail is sent; if the send fails,
+        // nothing is saved and the failure is shown.
         if (EMsending(content, title))
         {
             UnderPanel.transform.FindChild("ResultText").GetComponent<Text>().text = GlobleV.getSystemLang("EM_SUCC") + "\r\n" + GlobleV.getSystemLang("GET_POINTS") + ":" + point.ToString();
@@ -228,6 +228,10 @@ public class QuestionShow : MonoBehaviour
             // save has already happened.
             currentButton.GetComponent<QueButtonControl>().updataButtonState();
         }
+        else
+        {
+            UnderPanel.transform.FindChild("ResultText").GetComponent<Text>().text = GlobleV.getSystemLang("EM_FAIL");
+        }
 
 
 
@@ -235,7 +239,7 @@ public class QuestionShow : MonoBehaviour
     }
 
     /// <summary>
-    /// Always returns true; a send failure shows up only as an exception from Send.
+    /// Returns false when the send fails (server unreachable, login or TLS refused).
     /// </summary>
     bool EMsending(string content, string title)
     {
@@ -260,7 +264,19 @@ public class QuestionShow : MonoBehaviour
             }
             return true;
         };
-        clien.Send(mms);
+        try
+        {
+            clien.Send(mms);
+        }
+        catch (Exception)
+        {
+            return false;
+        }
+        finally
+        {
+            mms.Dispose();
+            clien.Dispose();
+        }
 
 
         Debug.Log("EM success");

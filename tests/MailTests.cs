@@ -123,17 +123,17 @@ public class MailTests : Play
     }
 
     [Fact]
-    public void AFailedSendPrintsTheErrorSavesNothingAndTheQuestionnaireCanBeSentAgain()
+    public void AFailedSendShowsTheFailureSavesNothingAndTheQuestionnaireCanBeSentAgain()
     {
         Start("title");
         Run("load option", "type " + Input + " 按钮没反应");
         At<EmailSending>(Report).SmtpPort = 1;
         Printed();
         Run("call " + Report + " EmailSending sendBug " + Input);
-        Assert.Contains("Exception: SocketException", Printed());
+        Assert.DoesNotContain("Exception", Printed());
         Assert.True(Shown(Report + "/ReportPanel"));
         Assert.False(Shown(Report + "/SuccPanel"));
-        Assert.Equal("按钮没反应", At<InputField>(Input).text);
+        Assert.Equal("发送失败", At<InputField>(Input).text);
 
         Run("load time-choose", "call Canvas ActiveContral mpch 3");
         Choose("FIRST");
@@ -142,8 +142,8 @@ public class MailTests : Play
         int port = ques.SmtpPort;
         ques.SmtpPort = 1;
         Run("call Canvas QuestionShow ancheteSubmit");
-        Assert.Contains("Exception: SocketException", Printed());
-        Assert.Equal("", TextAt(Result));
+        Assert.DoesNotContain("Exception", Printed());
+        Assert.Equal("发送失败", TextAt(Result));
         Assert.Equal("0", Save("config.xml").Element("Point").Value);
         Assert.Equal("false", LevelSave("FIRST").Element("questioned").Value);
         Assert.Equal(("OK", true), Mark("FIRST"));
