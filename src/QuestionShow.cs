@@ -94,9 +94,12 @@ public class QuestionShow : MonoBehaviour
                     GameObject togg = Instantiate(TooglePre);
                     togg.transform.SetParent(ques.transform.FindChild("OptionPanel"), false);
                     togg.transform.FindChild("Label").GetComponent<Text>().text = getQuesLang(choi);
-                    // All toggles share the panel's ToggleGroup, so only one can be on at a time
-                    // even for questions not marked single choice.
-                    togg.GetComponent<Toggle>().group = ques.transform.FindChild("OptionPanel").GetComponent<ToggleGroup>();
+                    // Only a single-choice question's toggles share the panel's ToggleGroup, so
+                    // that one alone can be on; the others can be on together.
+                    if (cur.is_single_choice)
+                    {
+                        togg.GetComponent<Toggle>().group = ques.transform.FindChild("OptionPanel").GetComponent<ToggleGroup>();
+                    }
                 }
                 if (cur.is_single_choice)
                 {
@@ -172,7 +175,7 @@ public class QuestionShow : MonoBehaviour
             }
             else
             {
-                List<Toggle> ActiveToggles = TheanCur.FindChild("OptionPanel").GetComponent<ToggleGroup>().ActiveToggles().ToList();
+                List<Toggle> ActiveToggles = TheanCur.FindChild("OptionPanel").Cast<Transform>().Select(x => x.GetComponent<Toggle>()).Where(x => x.isOn).ToList();
                 foreach (Toggle ActiveT in ActiveToggles)
                 {
                     string tag = ActiveT.transform.FindChild("Label").GetComponent<Text>().text;

@@ -123,6 +123,22 @@ public class MailTests : Play
     }
 
     [Fact]
+    public void AMultipleChoiceQuestionTakesSeveralOptions()
+    {
+        string assets = CopyAssets();
+        string ques = Path.Combine(assets, "FIRST", "FIRST_ques.xml");
+        File.WriteAllText(ques, File.ReadAllText(ques).Replace("\"Q_FIRE\"><is_choice>true</is_choice><is_single>true", "\"Q_FIRE\"><is_choice>true</is_choice><is_single>false"));
+        Start("title", assets);
+        Run("load time-choose", "call Canvas ActiveContral mpch 3");
+        Choose("FIRST");
+        Answer(1, 1);
+        Answer(1, 2);
+        Run("call Canvas QuestionShow ancheteSubmit");
+        Assert.Contains(",哪两种元素能生火？,水与土+木头与石斧,木头与石斧,200\r\n", Sent().Single().Body);
+        Assert.Equal("发送成功\r\n获得点数:200", TextAt(Result));
+    }
+
+    [Fact]
     public void AFailedSendShowsTheFailureSavesNothingAndTheQuestionnaireCanBeSentAgain()
     {
         Start("title");
