@@ -207,9 +207,7 @@ public class QuestionShow : MonoBehaviour
 
 
             string v = content;
-            // Fields are joined with commas and not quoted, so a comma in a question or answer
-            // adds extra columns in the CSV.
-            content = v + ID + "," + QuesContentText + "," + result + "," + answer + "," + value + "\r\n";
+            content = v + csvField(ID) + "," + csvField(QuesContentText) + "," + csvField(result) + "," + csvField(answer) + "," + csvField(value) + "\r\n";
 
         }
 
@@ -239,6 +237,18 @@ public class QuestionShow : MonoBehaviour
 
 
 
+    }
+
+    /// <summary>
+    /// A CSV field, quoted where it holds a comma, a quote or a line break.
+    /// </summary>
+    static string csvField(string field)
+    {
+        if (field.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) < 0)
+        {
+            return field;
+        }
+        return "\"" + field.Replace("\"", "\"\"") + "\"";
     }
 
     /// <summary>

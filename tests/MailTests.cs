@@ -88,12 +88,12 @@ public class MailTests : Play
 
         Answer(0, 2);
         Answer(1, 2);
-        Write(2, "很好玩");
+        Write(2, "很好玩,但关卡太少");
         Run("call Canvas QuestionShow ancheteSubmit");
         string id = Id;
         Assert.Equal(new[] { (id + "-Ques-FIRST", "ID code,question,answer,correct answer,point\r\n" +
             id + ",你的年龄？,18至30岁,NONE,50\r\n" + id + ",哪两种元素能生火？,木头与石斧,木头与石斧,200\r\n" +
-            id + ",你对游戏有什么想法？,很好玩,NONE,100\r\n") }, Sent());
+            id + ",你对游戏有什么想法？,\"很好玩,但关卡太少\",NONE,100\r\n") }, Sent());
         Assert.Equal("发送成功\r\n获得点数:350", TextAt(Result));
         Assert.Equal("350", TextAt("Canvas/QuesPanel/PointText"));
         Assert.Equal("350", Save("config.xml").Element("Point").Value);
