@@ -156,10 +156,14 @@ public class composeCal : MonoBehaviour {
 
 			ArrayList exps = FileManager.LoadFile (Application.streamingAssetsPath, guan + "exp.txt");
 			string wrExp = "NONE";
-			// Each line is "ele1 ele2 text"; a later matching line overrides an earlier one.
+			// Each line is "ele1 ele2 text"; a later matching line overrides an earlier one, and a
+			// line with fewer than two spaces is skipped.
 			foreach (string exp in exps) {
 				int post1 = exp.IndexOf (" ");
 				int post2 = exp.LastIndexOf (" ");
+				if (post2 <= post1) {
+					continue;
+				}
 				string eIn1 = exp.Substring (0, post1);
 				string eIn2 = exp.Substring (post1 + 1, post2 - post1 - 1);
 

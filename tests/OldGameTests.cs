@@ -104,6 +104,17 @@ public class OldGameTests : Play
     }
 
     [Fact]
+    public void AnExplanationLineWithoutAPairIsSkipped()
+    {
+        string assets = CopyAssets();
+        File.AppendAllText(Path.Combine(assets, L + "exp.txt"), "倒進陶罐裡\r\n");
+        Start("old_level", assets);
+        Combine(1, 1, 2, 1);
+        Assert.Equal("人從河裡打來了水", TextAt("animePanel/JIESHAO"));
+        Assert.DoesNotContain("Exception", Printed());
+    }
+
+    [Fact]
     public void APairWithTwoOrThreeResultsPlaysItsOwnAnimationAndSavesEach()
     {
         Start("old_level");
