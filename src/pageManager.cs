@@ -145,9 +145,8 @@ public class pageManager : MonoBehaviour
             GameObject.Find("ButtonEqu").GetComponent<composeCal>().AP.SetActive(true);
             Image source_image = GameObject.Find("anime_res_1_over").GetComponent<Image>();
             source_image.overrideSprite = Resources.Load("textures/" + loadFile.guan + "map/" + name + state, typeof(Sprite)) as Sprite;
-            // Color takes 0–1 components, so 255 and 50 are clamped to full intensity.
             source_image.color = new Color(255, 255, 255, 255);
-            GameObject.Find("JIESHAO").GetComponent<Text>().color = new Color(50, 50, 50, 255);
+            GameObject.Find("JIESHAO").GetComponent<Text>().color = new Color32(50, 50, 50, 255);
             
             GameObject.Find("JIESHAO").GetComponent<Text>().text = "你目前还无法合成这个元素：" + name;
             GameObject.Find("animePanel").GetComponent<COM_Back>().clicks = true;
