@@ -42,9 +42,9 @@ public class MailTests : Play
         return Host.At(path).transform.Cast<Transform>().Select(t => t.FindChild(child).GetComponent<Text>().text).ToArray();
     }
 
-    void OpenQuestionnaires()
+    void OpenQuestionnaires(string assets = null)
     {
-        Start("title");
+        Start("title", assets);
         Run("load time-choose", "call Canvas ActiveContral mpch 3");
     }
 
@@ -128,8 +128,7 @@ public class MailTests : Play
         string assets = CopyAssets();
         string ques = Path.Combine(assets, "FIRST", "FIRST_ques.xml");
         File.WriteAllText(ques, File.ReadAllText(ques).Replace("\"Q_FIRE\"><is_choice>true</is_choice><is_single>true", "\"Q_FIRE\"><is_choice>true</is_choice><is_single>false"));
-        Start("title", assets);
-        Run("load time-choose", "call Canvas ActiveContral mpch 3");
+        OpenQuestionnaires(assets);
         Choose("FIRST");
         Answer(1, 1);
         Answer(1, 2);
