@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The data calls (job 19): XMLReader on a copy of StreamingAssets, and the save_test
+/// <summary>The data calls: XMLReader on a copy of StreamingAssets, and the save_test
 /// scene's DataSavingManager.</summary>
 public class DataTests : Play
 {

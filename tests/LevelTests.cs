@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Level play in new_core (jobs 8 to 15), on LEVEL_TUTORIAL.</summary>
+/// <summary>Level play in new_core, on LEVEL_TUTORIAL.</summary>
 public class LevelTests : Play
 {
     const string Aches = "AcheArea/Scroll View/Viewport/AcheContent";

@@ -6,8 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The mail jobs (17 and 18) against the local SMTP stand-in (stubs/smtp), whose
-/// messages are files in SMTP_MAIL_DIR.</summary>
+/// <summary>The bug report and questionnaire mails, against the local SMTP stand-in
+/// (stubs/smtp), whose messages are files in SMTP_MAIL_DIR.</summary>
 public class MailTests : Play
 {
     const string Report = "Canvas/BugReport", Input = Report + "/ReportPanel/BugInput";

@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The title's buttons, the loading screen, options, the era map and the level select
-/// (jobs 2 to 7), and the earlier game's era info on the level select (job 24).</summary>
+/// <summary>The title's buttons, the loading screen, options, the era map, and the level select
+/// with the earlier game's era info on it.</summary>
 public class MenuTests : Play
 {
     static readonly Color32 Marked = new Color32(238, 186, 49, 255);

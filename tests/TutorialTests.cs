@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The tutorial of the first level (job 16).</summary>
+/// <summary>The tutorial of the first level.</summary>
 public class TutorialTests : Play
 {
     /// <summary>TutContent{step} alone is shown, with TUTORIAL_TEXT_{step-1} and the prompt.</summary>
