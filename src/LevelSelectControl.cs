@@ -34,7 +34,7 @@ public class LevelSelectControl : MonoBehaviour {
         // Destroy takes effect at the end of the frame, so the old child is still counted until
         // then; only index 0 is read here.
         Destroy(PanelContainer.GetChild(0).gameObject);
-        GameObject p = (GameObject)Instantiate(panels[nowIndex]);
+        GameObject p = Instantiate(panels[nowIndex]);
         p.transform.SetParent(PanelContainer, false);
         setText();
     }
@@ -47,7 +47,7 @@ public class LevelSelectControl : MonoBehaviour {
             nowIndex = panels.Length - 1;
         }
         Destroy(PanelContainer.GetChild(0).gameObject);
-        GameObject p = (GameObject)Instantiate(panels[nowIndex]);
+        GameObject p = Instantiate(panels[nowIndex]);
         p.transform.SetParent(PanelContainer, false);
         setText();
     }
@@ -60,7 +60,7 @@ public class LevelSelectControl : MonoBehaviour {
             // the first panel.
             nowIndex = GlobleV.AreaNum;
         }
-        GameObject p = (GameObject)Instantiate(panels[nowIndex]);
+        GameObject p = Instantiate(panels[nowIndex]);
         p.transform.SetParent(PanelContainer, false);
         setText();
     }

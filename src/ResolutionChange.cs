@@ -14,8 +14,8 @@ public class ResolutionChange : MonoBehaviour {
         float currHeight = 0;
         float change = 0;
 
-        currWidth = (float)Screen.width;
-        currHeight = (float)Screen.height;
+        currWidth = Screen.width;
+        currHeight = Screen.height;
 
         float setRatio = setWidth / setHeight;
         float currRatio = currWidth / currHeight;
