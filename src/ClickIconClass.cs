@@ -108,9 +108,8 @@ public class ClickIconClass :MonoBehaviour{
         // Aches must contain COMPLETE_ALL, or this lookup throws.
         if (cor.Aches["COMPLETE_ALL"].isGotten)
         {
-            string text = string.Empty;
             // Shows how many formulas produce the element and how many of those are gotten.
-            text = GlobleV.getSystemLang("ELE_MH") + cor.getLang(target);
+            string text = GlobleV.getSystemLang("ELE_MH") + cor.getLang(target);
             int get = 0;
             int need = 0;
             foreach (FormulaClass f in cor.Forms) {

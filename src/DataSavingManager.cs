@@ -305,11 +305,10 @@ public class DataSavingManager : MonoBehaviour {
     /// </summary>
     public void load_click()
     {
-        ArrayList actDishs = new ArrayList();
-        actDishs = readSaveXml("GAY");
+        ArrayList savedEles = readSaveXml("GAY");
         List<string> act = new List<string>();
 
-        foreach(string str in actDishs)
+        foreach(string str in savedEles)
         {
             act.Add(str);
         }

@@ -27,13 +27,10 @@ public class LevelListEditor : MonoBehaviour
             // ULlevel is left null, but the empty ULache means the loop below never reads it.
             tutorial.ULache = new List<string>();
 
-            // This is the caller's list, not a copy, so the Insert adds "FIRST" to the list the
-            // caller holds too.
-            List<LevelInfoClass> addLevelInfo = levelInfos;
-
-            addLevelInfo.Insert(0 , tutorial);
+            // The Insert adds "FIRST" to the list the caller holds too.
+            levelInfos.Insert(0 , tutorial);
             
-            foreach (LevelInfoClass LIC in addLevelInfo)
+            foreach (LevelInfoClass LIC in levelInfos)
             {
 
                 XmlElement level = newDoc.CreateElement("level");

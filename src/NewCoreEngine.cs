@@ -64,8 +64,7 @@ public class NewCoreEngine : MonoBehaviour {
 	}
 
 	void LoadXML() {
-		var tempCList = new System.Collections.ArrayList ();
-		tempCList = XMLReader.readCataList (LevelName);
+		var tempCList = XMLReader.readCataList (LevelName);
 		Catas = new List<string> ();
 		CataImg = new List<Sprite> ();
 		foreach (string CS in tempCList) {
@@ -481,8 +480,7 @@ public class NewCoreEngine : MonoBehaviour {
 		// first visit.
 		gameObject.GetComponent<DataSavingManager> ().createSaveXML (LevelName);
 		SavingEle = new List<string>();
-		var tempEleList = new System.Collections.ArrayList ();
-		tempEleList = gameObject.GetComponent<DataSavingManager> ().readSaveXml (LevelName);
+		var tempEleList = gameObject.GetComponent<DataSavingManager> ().readSaveXml (LevelName);
 		foreach (string s in tempEleList) {
 			SavingEle.Add (s);
 			foreach (ElementClass EC in AllEle) {

@@ -206,8 +206,7 @@ public class QuestionShow : MonoBehaviour
             }
 
 
-            string v = content;
-            content = v + csvField(ID) + "," + csvField(QuesContentText) + "," + csvField(result) + "," + csvField(answer) + "," + csvField(value) + "\r\n";
+            content += csvField(ID) + "," + csvField(QuesContentText) + "," + csvField(result) + "," + csvField(answer) + "," + csvField(value) + "\r\n";
 
         }
 
