@@ -22,7 +22,7 @@ public class composeCal : MonoBehaviour {
 	/// </summary>
 	public void show(int i){
 
-		NewCoreEngine ff = GameObject.Find ("Main Camera").GetComponent<NewCoreEngine> ();
+		NewCoreEngine cor = GameObject.Find ("Main Camera").GetComponent<NewCoreEngine> ();
 
 		GameObject.Find ("JIESHAO").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
 		GameObject.Find ("NewImage").GetComponent<Image> ().color = new Color32 (255, 255, 255, 255);
@@ -31,9 +31,9 @@ public class composeCal : MonoBehaviour {
 			Image ch = GameObject.Find ("anime_res_1_over").GetComponent<Image> ();
 			ch.color = new Color (255, 255, 255, 255);
 
-			ff.animePanel.transform.FindChild ("output2Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
-			ff.animePanel.transform.FindChild ("output2Cata").FindChild ("Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
-			ff.animePanel.transform.FindChild ("output2Cata").FindChild ("Image").GetComponent<Image> ().color = new Color32 (255, 255, 255, 255);
+			cor.animePanel.transform.FindChild ("output2Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
+			cor.animePanel.transform.FindChild ("output2Cata").FindChild ("Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
+			cor.animePanel.transform.FindChild ("output2Cata").FindChild ("Image").GetComponent<Image> ().color = new Color32 (255, 255, 255, 255);
 		}
 
 		if (i == 1) {
@@ -42,12 +42,12 @@ public class composeCal : MonoBehaviour {
 			ch = GameObject.Find ("anime_res_3_over").GetComponent<Image> ();
 			ch.color = new Color (255, 255, 255, 255);
 
-			ff.animePanel.transform.FindChild ("output1Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
-			ff.animePanel.transform.FindChild ("output3Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
-			ff.animePanel.transform.FindChild ("output1Cata").FindChild ("Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
-			ff.animePanel.transform.FindChild ("output3Cata").FindChild ("Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
-			ff.animePanel.transform.FindChild ("output1Cata").FindChild ("Image").GetComponent<Image> ().color = new Color32 (255, 255, 255, 255);
-			ff.animePanel.transform.FindChild ("output3Cata").FindChild ("Image").GetComponent<Image> ().color = new Color32 (255, 255, 255, 255);
+			cor.animePanel.transform.FindChild ("output1Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
+			cor.animePanel.transform.FindChild ("output3Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
+			cor.animePanel.transform.FindChild ("output1Cata").FindChild ("Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
+			cor.animePanel.transform.FindChild ("output3Cata").FindChild ("Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
+			cor.animePanel.transform.FindChild ("output1Cata").FindChild ("Image").GetComponent<Image> ().color = new Color32 (255, 255, 255, 255);
+			cor.animePanel.transform.FindChild ("output3Cata").FindChild ("Image").GetComponent<Image> ().color = new Color32 (255, 255, 255, 255);
 
 
 		}
@@ -59,15 +59,15 @@ public class composeCal : MonoBehaviour {
 			ch = GameObject.Find ("anime_res_3_over").GetComponent<Image> ();
 			ch.color = new Color (255, 255, 255, 255);
 
-			ff.animePanel.transform.FindChild ("output1Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
-			ff.animePanel.transform.FindChild ("output2Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
-			ff.animePanel.transform.FindChild ("output3Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
-			ff.animePanel.transform.FindChild ("output1Cata").FindChild ("Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
-			ff.animePanel.transform.FindChild ("output2Cata").FindChild ("Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
-			ff.animePanel.transform.FindChild ("output3Cata").FindChild ("Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
-			ff.animePanel.transform.FindChild ("output1Cata").FindChild ("Image").GetComponent<Image> ().color = new Color32 (255, 255, 255, 255);
-			ff.animePanel.transform.FindChild ("output2Cata").FindChild ("Image").GetComponent<Image> ().color = new Color32 (255, 255, 255, 255);
-			ff.animePanel.transform.FindChild ("output3Cata").FindChild ("Image").GetComponent<Image> ().color = new Color32 (255, 255, 255, 255);
+			cor.animePanel.transform.FindChild ("output1Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
+			cor.animePanel.transform.FindChild ("output2Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
+			cor.animePanel.transform.FindChild ("output3Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
+			cor.animePanel.transform.FindChild ("output1Cata").FindChild ("Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
+			cor.animePanel.transform.FindChild ("output2Cata").FindChild ("Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
+			cor.animePanel.transform.FindChild ("output3Cata").FindChild ("Text").GetComponent<Text> ().color = new Color32 (50, 50, 50, 255);
+			cor.animePanel.transform.FindChild ("output1Cata").FindChild ("Image").GetComponent<Image> ().color = new Color32 (255, 255, 255, 255);
+			cor.animePanel.transform.FindChild ("output2Cata").FindChild ("Image").GetComponent<Image> ().color = new Color32 (255, 255, 255, 255);
+			cor.animePanel.transform.FindChild ("output3Cata").FindChild ("Image").GetComponent<Image> ().color = new Color32 (255, 255, 255, 255);
 
 
 		}
@@ -109,16 +109,16 @@ public class composeCal : MonoBehaviour {
 				findEle1 = Cal_ele1;
 				findEle2 = Cal_ele2;
 //				查找创造出来的元素是否已经图鉴
-				bool masureB = true;
+				bool isNewEle = true;
 				// Each saved line is "name rest", so the text before the first space is compared
 				// with the result name.
-				ArrayList goodsArr = FileManager.LoadFile (Application.persistentDataPath,guan+"ele_now.txt");
-				foreach (string testAInFile in goodsArr){
+				ArrayList eleNowArr = FileManager.LoadFile (Application.persistentDataPath,guan+"ele_now.txt");
+				foreach (string testAInFile in eleNowArr){
 					if (testAInFile.Substring (0, testAInFile.IndexOf (" ")) == sfr) {
-						masureB = false;
+						isNewEle = false;
 					}
 				}
-				if (masureB) {//如果没找到，创建一个图鉴
+				if (isNewEle) {//如果没找到，创建一个图鉴
 					// A newly discovered element is copied from the level's element list into the
 					// per-player save, then the level is reloaded.
 					ArrayList listB = FileManager.LoadFile (Application.streamingAssetsPath ,guan+"ele.txt");
@@ -135,8 +135,8 @@ public class composeCal : MonoBehaviour {
 		}
 			//判断是否成功
 			if (!isFind ) {
-				AudioSource right_play = GameObject.Find ("wrong").GetComponent<AudioSource> ();
-				right_play.Play();
+				AudioSource wrong_play = GameObject.Find ("wrong").GetComponent<AudioSource> ();
+				wrong_play.Play();
 
 			Image cal_new = GameObject.Find ("Cal_ele_res").GetComponent<Image>();
 			cal_new.overrideSprite = Resources.Load ("textures/" + guan + "/icon/no", typeof(Sprite)) as Sprite;

@@ -41,18 +41,18 @@ public class getHint : MonoBehaviour {
 				}
 			}
 
-			bool jjsjs = false;
-			bool jjsjs2 = false;
+			bool found1 = false;
+			bool found2 = false;
 			if (k && !k2) {
 				foreach(string num in no5){
 					if(num == nows1){
-						jjsjs = true;
+						found1 = true;
 					}
 					if(num == nows2){
-						jjsjs2 = true;
+						found2 = true;
 					}
 				}
-				if(jjsjs && jjsjs2){
+				if(found1 && found2){
 				youCanGet.Add (nows);
 				// The recipe index is kept so that openHintP can look up the inputs and the hint
 				// line.

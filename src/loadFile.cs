@@ -115,10 +115,10 @@ public class loadFile : MonoBehaviour {
     }
 
     /// <summary>
-    /// gay packs strip and slot: tens digit is the strip (1, or any other value for strip 2), units
-    /// digit is the 1-based slot. For example, 23 gives strip 2, slot offset 2.
+    /// stripAndSlot packs strip and slot: tens digit is the strip (1, or any other value for
+    /// strip 2), units digit is the 1-based slot. For example, 23 gives strip 2, slot offset 2.
     /// </summary>
-    public void getEle(int gay)
+    public void getEle(int stripAndSlot)
     {
         Image source_image = GameObject.Find("Cal_ele_res").GetComponent<Image>();
         source_image.overrideSprite = Resources.Load("textures/" + guan + "/icon/" + "NONE", typeof(Sprite)) as Sprite;
@@ -130,8 +130,8 @@ public class loadFile : MonoBehaviour {
         source_image.overrideSprite = Resources.Load("textures/" + guan + "/icon/" + "NONE", typeof(Sprite)) as Sprite;
 
         // n is zero-based, so 23 gives cat_num = pic_num_2 + 2.
-        int n = gay % 10 - 1;
-        int m = gay / 10;
+        int n = stripAndSlot % 10 - 1;
+        int m = stripAndSlot / 10;
         int cat_num;
         if (m == 1)
         {

@@ -167,10 +167,10 @@ public class pageManager : MonoBehaviour
                     num = i;
                 }
             }
-            string holo = fileList[num].ToString();
+            string hintLine = fileList[num].ToString();
 
-            int index = holo.LastIndexOf(" ");
-            string data = holo.Substring(index + 1);
+            int index = hintLine.LastIndexOf(" ");
+            string data = hintLine.Substring(index + 1);
             GameObject.Find("HintButton").GetComponent<getHint>().shownum = num;
 
             Image source_image_temp = GameObject.Find("Hint_res").GetComponent<Image>();

@@ -9,22 +9,22 @@ public class playSide : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		string pegm=GameObject.Find("Canvas").GetComponent<timeChoose_setting>().Guanqia_name;//获取关卡全名
-		 if(pegm== "SAN_HUANG_WU_DI")
+		string guan_name=GameObject.Find("Canvas").GetComponent<timeChoose_setting>().Guanqia_name;//获取关卡全名
+		 if(guan_name== "SAN_HUANG_WU_DI")
 		{
 		      GameObject.Find("GUAN_NAME").GetComponent<UnityEngine.UI.Text>().text="史前史：三皇";
 		 }
 		 
 		
 		string path=Application.persistentDataPath;//玩家元素进度文件所在路径
-		string resname=pegm+"ele_now.txt";//读取获得元素数量
-		System.Collections.ArrayList aaa= FileManager.LoadFile(path,resname);
+		string resname=guan_name+"ele_now.txt";//读取获得元素数量
+		System.Collections.ArrayList ele_now_list= FileManager.LoadFile(path,resname);
         // A null file means the level was never played; an empty file shows zero elements.
-        if(aaa==null){GameObject.Find("ELE_NUM").GetComponent<UnityEngine.UI.Text>().text="您还未玩过该关卡";}
+        if(ele_now_list==null){GameObject.Find("ELE_NUM").GetComponent<UnityEngine.UI.Text>().text="您还未玩过该关卡";}
         else{
-		    int ele_now=aaa.Count;
+		    int ele_now=ele_now_list.Count;
 		    string path_load_form=Application.streamingAssetsPath;//将关卡公式文件路径赋值
-		   string  resname_load_form=pegm+"form.txt";//根据关卡名获得公式文件所在位置
+		   string  resname_load_form=guan_name+"form.txt";//根据关卡名获得公式文件所在位置
 		   System.Collections.ArrayList  form_list=FileManager.LoadFile(path_load_form,resname_load_form);//读取关卡公式
 		
 		  List<string> zong=new List<string>();   

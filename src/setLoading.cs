@@ -26,8 +26,8 @@ public class setLoading : MonoBehaviour {
         // written to the file one at a time.
         if (fileList == null)
         {
-            ArrayList fileListyy = FileManager.LoadFile(Application.streamingAssetsPath, guanqia + "ele_init.txt");
-            foreach (string item in fileListyy)
+            ArrayList fileListInit = FileManager.LoadFile(Application.streamingAssetsPath, guanqia + "ele_init.txt");
+            foreach (string item in fileListInit)
             {
                 FileManager.CreateFile(Application.persistentDataPath, guanqia + "ele_now.txt", item);
             }
