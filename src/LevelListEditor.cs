@@ -67,17 +67,17 @@ public class LevelListEditor : MonoBehaviour
                 }
                 level.AppendChild(conds);
 
-                XmlElement islock = newDoc.CreateElement("is_unlock");
-                islock.InnerText = "false";
-                level.AppendChild(islock);
+                XmlElement is_unlock = newDoc.CreateElement("is_unlock");
+                is_unlock.InnerText = "false";
+                level.AppendChild(is_unlock);
 
-                XmlElement cTEST = newDoc.CreateElement("cleared");
-                cTEST.InnerText = "false";
-                level.AppendChild(cTEST);
+                XmlElement cleared = newDoc.CreateElement("cleared");
+                cleared.InnerText = "false";
+                level.AppendChild(cleared);
 
-                XmlElement qtest = newDoc.CreateElement("questioned");
-                qtest.InnerText = "false";
-                level.AppendChild(qtest);
+                XmlElement questioned = newDoc.CreateElement("questioned");
+                questioned.InnerText = "false";
+                level.AppendChild(questioned);
 
                 root.AppendChild(level);
             }

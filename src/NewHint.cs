@@ -10,7 +10,7 @@ public class NewHint : MonoBehaviour {
     public Sprite ASKIcon;//问号
     public GameObject hintPanel;//窗口
     public FormulaClass currForm;//当前展示的配方
-    private int prize;//奖励
+    private int price;//价格
     private bool pay_ele;//是否请求配方提示,若为否则不显示是配方图片
     private bool pay_desc;//是否请求详细文本
     public GameObject reduceWarning;//消耗提示框
@@ -145,30 +145,30 @@ public class NewHint : MonoBehaviour {
         // again.
         if ((type == "ele" && !pay_ele)||(type =="more" && !pay_desc)) {//一样东西只能付费一次
             hint_type = type;
-            prize = 0;
+            price = 0;
             int available_ele = this.gameObject.GetComponent<NewCoreEngine>().SavingEle.Count;
             if (hint_type == "ele") {
                 // Linear price, for example 10 saved elements cost 200 points.
-                prize = available_ele * 20;
+                price = available_ele * 20;
             }
             else {
                 // Grows as n^1.75 times 8, truncated; for example 16 saved elements give 16 * 4 *
                 // 8 * 2 = 1024 points.
-                prize = (int)(available_ele * System.Math.Sqrt(available_ele) * 8 * System.Math.Sqrt(System.Math.Sqrt(available_ele)));
+                price = (int)(available_ele * System.Math.Sqrt(available_ele) * 8 * System.Math.Sqrt(System.Math.Sqrt(available_ele)));
             }
             reduceWarning.SetActive(true);
-            reduceWarning.transform.FindChild("ReduceHintText").GetComponent<Text>().text = GlobleV.getSystemLang("REDUCE_HINT") + prize.ToString();
+            reduceWarning.transform.FindChild("ReduceHintText").GetComponent<Text>().text = GlobleV.getSystemLang("REDUCE_HINT") + price.ToString();
         }
         else {
             notReduceWarning.SetActive(true);
         }
     }
     /// <summary>
-    /// Charges the prize set by the last reqestHint, so reqestHint must run before this.
+    /// Charges the price set by the last reqestHint, so reqestHint must run before this.
     /// </summary>
     public void clickHint() {
-        if (GlobleV.point >= prize) {
-            GlobleV.point -= prize;
+        if (GlobleV.point >= price) {
+            GlobleV.point -= price;
             // The new point total is saved before the reveal is shown.
             DataSavingManager.saveConfigXML(GlobleV.Language);
             if (hint_type == "ele") {

@@ -137,10 +137,10 @@ public class QuestionShow : MonoBehaviour
         // would shift this index.
         for (int i = 0; i < GameObject.Find("MiddlePanel").transform.childCount; i++)
         {
-            Transform TheanCur = GameObject.Find("MiddlePanel").transform.GetChild(i);
+            Transform QuesObjCur = GameObject.Find("MiddlePanel").transform.GetChild(i);
             QuestionClass QuesCur = WholeAnchete[i];
 
-            string QuesContentText = TheanCur.FindChild("QuesContentText").GetComponent<Text>().text;
+            string QuesContentText = QuesObjCur.FindChild("QuesContentText").GetComponent<Text>().text;
             string answer = "NONE";
             string value = QuesCur.point;
 
@@ -160,7 +160,7 @@ public class QuestionShow : MonoBehaviour
             {
                 // Finds the field by Unity's default clone name "InputField(Clone)", so renaming
                 // the prefab instance breaks this lookup.
-                result = TheanCur.FindChild("OptionPanel").FindChild("InputField(Clone)").GetComponent<InputField>().text;
+                result = QuesObjCur.FindChild("OptionPanel").FindChild("InputField(Clone)").GetComponent<InputField>().text;
 
 
 
@@ -175,7 +175,7 @@ public class QuestionShow : MonoBehaviour
             }
             else
             {
-                List<Toggle> ActiveToggles = TheanCur.FindChild("OptionPanel").Cast<Transform>().Select(x => x.GetComponent<Toggle>()).Where(x => x.isOn).ToList();
+                List<Toggle> ActiveToggles = QuesObjCur.FindChild("OptionPanel").Cast<Transform>().Select(x => x.GetComponent<Toggle>()).Where(x => x.isOn).ToList();
                 foreach (Toggle ActiveT in ActiveToggles)
                 {
                     string tag = ActiveT.transform.FindChild("Label").GetComponent<Text>().text;
@@ -260,11 +260,11 @@ public class QuestionShow : MonoBehaviour
         mms.To.Add("survey.inbox@mail.example");
         mms.Subject = title;
         mms.Body = content;
-        SmtpClient clien = new SmtpClient(SmtpHost);
-        clien.Port = SmtpPort;
-        clien.Credentials = new NetworkCredential("survey.sender@mail.example", "SMTP_PASSWORD");
+        SmtpClient client = new SmtpClient(SmtpHost);
+        client.Port = SmtpPort;
+        client.Credentials = new NetworkCredential("survey.sender@mail.example", "SMTP_PASSWORD");
 
-        clien.EnableSsl = true;
+        client.EnableSsl = true;
         // Replaces the certificate check for the whole process, and it rejects any certificate
         // with a policy error.
         ServicePointManager.ServerCertificateValidationCallback = delegate(object s, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
@@ -278,7 +278,7 @@ public class QuestionShow : MonoBehaviour
         };
         try
         {
-            clien.Send(mms);
+            client.Send(mms);
         }
         catch (Exception)
         {
@@ -287,7 +287,7 @@ public class QuestionShow : MonoBehaviour
         finally
         {
             mms.Dispose();
-            clien.Dispose();
+            client.Dispose();
         }
 
 
