@@ -19,41 +19,41 @@ public class getHint : MonoBehaviour {
 	public void updateGet(){
 		youCanGet = new List<string> ();
 		YCGnum = new List<int> ();
-		List<string> no1 = GameObject.Find ("ButtonEqu").GetComponent<composeCal> ().form_ele1;
-		List<string> no2 = GameObject.Find ("ButtonEqu").GetComponent<composeCal> ().form_ele2;
-		List<string> no3 = GameObject.Find ("ButtonEqu").GetComponent<composeCal> ().form_res;
-		List<string> no4 = GameObject.Find ("ButtonEqu").GetComponent<composeCal> ().eles;
-		List<string> no5 = GameObject.Find ("Canvas").GetComponent<setLoading> ().ele_nows;
-		for (int i = 0; i < no3.Count; i++) {
-			bool k = true;
-			bool k2 = true;
-			string nows = no3 [i];
-			string nows1 = no1 [i];
-			string nows2 = no2 [i];
-			foreach (string num in no5) {
-				if (num == nows) {
-					k = false;
+		List<string> in1_list = GameObject.Find ("ButtonEqu").GetComponent<composeCal> ().form_ele1;
+		List<string> in2_list = GameObject.Find ("ButtonEqu").GetComponent<composeCal> ().form_ele2;
+		List<string> res_list = GameObject.Find ("ButtonEqu").GetComponent<composeCal> ().form_res;
+		List<string> level_eles = GameObject.Find ("ButtonEqu").GetComponent<composeCal> ().eles;
+		List<string> found_eles = GameObject.Find ("Canvas").GetComponent<setLoading> ().ele_nows;
+		for (int i = 0; i < res_list.Count; i++) {
+			bool notFound = true;
+			bool notInLevel = true;
+			string res = res_list [i];
+			string in1 = in1_list [i];
+			string in2 = in2_list [i];
+			foreach (string ele in found_eles) {
+				if (ele == res) {
+					notFound = false;
 				}
 			}
-			foreach (string num in no4) {
-				if (num == nows) {
-					k2 = false;
+			foreach (string ele in level_eles) {
+				if (ele == res) {
+					notInLevel = false;
 				}
 			}
 
 			bool found1 = false;
 			bool found2 = false;
-			if (k && !k2) {
-				foreach(string num in no5){
-					if(num == nows1){
+			if (notFound && !notInLevel) {
+				foreach(string ele in found_eles){
+					if(ele == in1){
 						found1 = true;
 					}
-					if(num == nows2){
+					if(ele == in2){
 						found2 = true;
 					}
 				}
 				if(found1 && found2){
-				youCanGet.Add (nows);
+				youCanGet.Add (res);
 				// The recipe index is kept so that openHintP can look up the inputs and the hint
 				// line.
 				YCGnum.Add (i);
